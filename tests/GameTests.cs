@@ -118,7 +118,7 @@ public class GameTests
         Assert.False(Shown("sure"));
         Assert.Equal("第1关", Text("level"));
         Assert.Equal("当前关卡用时：无", Text("thisTime"));
-        Assert.Equal(1, Saved.order + Saved.level + Saved.chapter - 2);
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { Saved.order, Saved.level, Saved.chapter });
     }
 
     [Fact]
@@ -237,8 +237,8 @@ public class GameTests
         Click("reset");
         Assert.True(Shown("descSure"));
         Assert.False(Shown("volume") || Shown("startBtn"));
-        Assert.Equal(1, Saved.order + Saved.difficult - 1);
-        Assert.Equal(0, Saved.alltime + Saved.mintime);
+        Assert.Equal(new[] { 1, 1 }, new[] { Saved.order, Saved.difficult });
+        Assert.Equal(new[] { 0f, 0f, 1f }, new[] { Saved.alltime, Saved.mintime, Saved.volume });
         Start(false);
         Assert.True(Shown("descSure"));
     }
