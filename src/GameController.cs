@@ -93,7 +93,7 @@ public class GameController:MonoBehaviour
 		}
 		
 		//开启计时
-		startTime = (DateTime.Now.Ticks - DateTime.Parse("1970-01-01").Ticks) / 100000 + intData.time*100;
+		startTime = (DateTime.Now.Ticks - DateTime.UnixEpoch.Ticks) / 100000 + intData.time*100;
         lifeTime = intData.time;
 		timeSlider.value = 1.0f;
 		isStart = true;
@@ -103,14 +103,14 @@ public class GameController:MonoBehaviour
     void Update () {
         if (isStart)
         {
-		long nowTime = (DateTime.Now.Ticks - DateTime.Parse("1970-01-01").Ticks) / 100000;
+		long nowTime = (DateTime.Now.Ticks - DateTime.UnixEpoch.Ticks) / 100000;
             // Converts the hundredths left back to seconds; 250 units give 2.5.
             leftTime = (startTime - nowTime)/100f;
             if (leftTime >= 0)
             {
                 timeLab.text = "" + leftTime;
                 // The slider goes from 1 at the start down to 0 at the deadline.
-                timeSlider.value = (leftTime) / ((float)lifeTime);
+                timeSlider.value = leftTime / lifeTime;
             }
             else
             {
