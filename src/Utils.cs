@@ -18,25 +18,25 @@ public static class Utils {
         string items = str.Substring(1, str.Length - 2);
         if (items.IndexOf(',') > -1)
         {
-            string[] des = items.Split(',');
-            for (int i = 0; i < des.Length; i++)
+            string[] parts = items.Split(',');
+            for (int i = 0; i < parts.Length; i++)
             {
-                list.Add(int.Parse(des[i]));
+                list.Add(int.Parse(parts[i]));
             }
         }
         else
         {
             list.Add(int.Parse(items));
         }
-        int[] description = new int[list.Count];
-        for (int i = 0; i < description.Length; i++)
+        int[] numbers = new int[list.Count];
+        for (int i = 0; i < numbers.Length; i++)
         {
             if (i < list.Count)
             {
-                description[i] = list[i];
+                numbers[i] = list[i];
             }
         }
-        return description;
+        return numbers;
     }
 
     public static string LoadText(string path, string extension = ".json")
