@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 游戏说明，新玩家先看到它。Slides in from x = -750; its OK slides it out, hides it and opens the
-/// select panel.
+/// Description panel, shown first to a new player. It slides in from x = -750; its OK slides it
+/// out, hides it and opens the select panel.
 /// </summary>
 public class DescController:MonoBehaviour{
 	public MainGame mainGameCtrl;

@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job through the example's scene, as the typed commands reach it; frames of 0.02 s.</summary>
+/// <summary>The game played through the example's scene, as the typed commands reach it; frames of 0.02 s.</summary>
 public class GameTests
 {
     private static StringWriter output;
